@@ -450,7 +450,7 @@ namespace cylalia
             Action callback = new Action(SwitchLocale);
             // SwitchLocale is queued instead of called directly, so it runs after the selection
             // change has finished.
-            Dispatcher.CurrentDispatcher.BeginInvoke(callback);
+            SynchronizationContext.Current.Post(delegate { callback(); }, null);
         }
 
         private void StartingForm_Shutdown()
