@@ -490,9 +490,17 @@ namespace cylalia
             Process[] processes = Process.GetProcesses();
             foreach (Process process in processes)
             {
-                if (process.ProcessName.StartsWith(appName, StringComparison.OrdinalIgnoreCase))
+                // Mono reads a name only when it is asked for; a process that has exited
+                // since GetProcesses has none left, and it no longer runs.
+                try
                 {
-                    return true;
+                    if (process.ProcessName.StartsWith(appName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return true;
+                    }
+                }
+                catch (InvalidOperationException)
+                {
                 }
             }
             return false;

@@ -22,6 +22,13 @@ namespace cylalia.Tests
         }
 
         [Fact]
+        public void IsAppAlreadyRunningPassesOverAProcessThatHasJustExited()
+        {
+            System.Diagnostics.Process.Start("/bin/true");
+            Assert.False(StartingForm.IsAppAlreadyRunning("no such program"));
+        }
+
+        [Fact]
         public void PlayStartsStoreClientThenGameAndNothingWhileGameRuns()
         {
             string storeMarker = Path.Combine(SettingsFolder, "store-started");
