@@ -87,6 +87,8 @@ namespace cylalia.Tests
             File.Copy("/bin/sleep", path, true);
             Process fake = Process.Start(path, "60");
             mFakes.Add(fake);
+            // Until the child has exec'd, Mono still names it after its own executable.
+            Assert.True(SpinWait.SpinUntil(() => Process.GetProcessById(fake.Id).ProcessName == name, 5000));
             return fake;
         }
 
