@@ -296,30 +296,31 @@ namespace cylalia
                 return new DriverInfo("OTHER", 0, 0);
             }
 
-            XmlTextReader reader = new XmlTextReader("RequiredDriverInfo.xml");
-            reader.XmlResolver = null;
-
-            // The first driver element whose vendor attribute matches exactly, case included, is
-            // used. Missing version attributes convert to 0.
-            while (reader.Read())
+            using (XmlTextReader reader = new XmlTextReader("RequiredDriverInfo.xml"))
             {
-                XmlNodeType nType = reader.NodeType;
-                if (nType == XmlNodeType.Element)
+                reader.XmlResolver = null;
+
+                // The first driver element whose vendor attribute matches exactly, case included, is
+                // used. Missing version attributes convert to 0.
+                while (reader.Read())
                 {
-                    if (reader.Name.Equals("driver") && Convert.ToString(reader.GetAttribute("vendor")) == strVendor)
+                    XmlNodeType nType = reader.NodeType;
+                    if (nType == XmlNodeType.Element)
                     {
-                        UInt32 VersionMajor = Convert.ToUInt32(reader.GetAttribute("VersionMajor"));
-                        UInt32 VersionMinor = Convert.ToUInt32(reader.GetAttribute("VersionMinor"));
-                        String DownloadUrl = Convert.ToString(reader.GetAttribute("DownloadUrl"));
+                        if (reader.Name.Equals("driver") && Convert.ToString(reader.GetAttribute("vendor")) == strVendor)
+                        {
+                            UInt32 VersionMajor = Convert.ToUInt32(reader.GetAttribute("VersionMajor"));
+                            UInt32 VersionMinor = Convert.ToUInt32(reader.GetAttribute("VersionMinor"));
+                            String DownloadUrl = Convert.ToString(reader.GetAttribute("DownloadUrl"));
 
-                        DriverInfo info = new DriverInfo(strVendor, VersionMajor, VersionMinor);
-                        info.DownloadUrl = DownloadUrl;
+                            DriverInfo info = new DriverInfo(strVendor, VersionMajor, VersionMinor);
+                            info.DownloadUrl = DownloadUrl;
 
-                        return info;
+                            return info;
+                        }
                     }
                 }
             }
-            reader.Close();
             return new DriverInfo("OTHER", 0, 0, "http://www.google.com/");
         }
 
@@ -375,6 +376,7 @@ namespace cylalia
                     // Launch Link
                     RegistryKey rKey1 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Origin");
                     Object oReadParam = rKey1.GetValue("ClientPath");
+                    rKey1.Close();
                     Process.Start(Convert.ToString(oReadParam));
                 }
                 catch (Exception)
