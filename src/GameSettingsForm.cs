@@ -11,12 +11,12 @@ namespace cylalia
         {
             InitializeComponent();
             this.RightToLeft = rtl;
-            SwitchLocal();
+            SwitchLocale();
             // The list holds the levels in the order of eRenderingQualityLevel, so the index is the level.
             comboBox1.SelectedIndex = (int)Settings.GetValue<eRenderingQualityLevel>(Settings.RenderingQualityKey, eRenderingQualityLevel.RENDERQUALITY_AUTO);
         }
 
-        public void SwitchLocal()
+        public void SwitchLocale()
         {
             // These strings replace the designer text for the current UI culture.
             ResourceManager res_man = new ResourceManager("cylalia.Resources.StringResource", Assembly.GetExecutingAssembly());

@@ -14,7 +14,7 @@ namespace cylalia
             InitializeComponent();
             // Only the label receives the right-to-left setting.
             label1.RightToLeft = rtl;
-            SwitchLocal();
+            SwitchLocale();
         }
 
         private void OkButton1_Click(object sender, EventArgs e)
@@ -24,7 +24,7 @@ namespace cylalia
             this.Owner.Close();
         }
 
-        public void SwitchLocal()
+        public void SwitchLocale()
         {
             // These strings replace the designer text for the current UI culture.
             ResourceManager res_man = new ResourceManager("cylalia.Resources.StringResource", Assembly.GetExecutingAssembly()); ;
