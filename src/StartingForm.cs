@@ -20,7 +20,7 @@ namespace cylalia
     public partial class StartingForm : Form
     {
         private System.Drawing.Text.PrivateFontCollection pfc = new System.Drawing.Text.PrivateFontCollection();
-        public kButtonClicked mPlayButton;
+        public kButtonClicked mLastButtonClicked;
         private System.Resources.ResourceManager m_ResourceManager;
         private GameSettingsForm mGameSettingsForm;
         private bool mSettingsButtonEnabled;
@@ -116,7 +116,7 @@ namespace cylalia
             {
             }
             pictureBox1.Image = mTormetroSetupEng;
-            mPlayButton = kButtonClicked.kNone;
+            mLastButtonClicked = kButtonClicked.kNone;
             // This must run last, because it loads the ini file and sets SettingsFileName, which
             // SwitchLocale needs before it can save.
             InitLanguageSelector();
@@ -147,11 +147,11 @@ namespace cylalia
             languages.Add(new LanguageInfo(m_ResourceManager.GetString("locale_chi_hk"), "zh-HK", "zh-TW"));
 
             string localexmlpath = null;
-            string macxlocale = null;
+            string localXmlLocale = null;
             TormetroSetupIniLoad();
             // The saved locale is read before DataSource is bound. Binding selects the first item,
             // and its SelectedIndexChanged handler overwrites CONFIG_APP_LOCALE.
-            string origin_locale = Settings.GetValue<string>("CONFIG_APP_LOCALE", "");
+            string savedLocale = Settings.GetValue<string>("CONFIG_APP_LOCALE", "");
 
             localexmlpath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 
@@ -173,7 +173,7 @@ namespace cylalia
                         XmlNode node = root.SelectSingleNode(@"/Settings/Setting[@key='Locale']");
 
                         //reading the value of the attribute Locale
-                        macxlocale = node.Attributes["value"].InnerText.Replace('_', '-');
+                        localXmlLocale = node.Attributes["value"].InnerText.Replace('_', '-');
                     }
                 }
             }
@@ -182,7 +182,7 @@ namespace cylalia
                 // Any read or parse failure, including a missing Locale node, falls back to no
                 // local.xml locale.
                 localexmlpath = null;
-                macxlocale = null;
+                localXmlLocale = null;
             }
 
             comboBox1.DataSource = languages;
@@ -191,9 +191,9 @@ namespace cylalia
             foreach (LanguageInfo item in comboBox1.Items)
             {
                 //if the settings hold a locale, use it
-                if (!String.IsNullOrEmpty(origin_locale))
+                if (!String.IsNullOrEmpty(savedLocale))
                 {
-                    if (item.IsMatch(origin_locale))
+                    if (item.IsMatch(savedLocale))
                     {
                         comboBox1.SelectedItem = item;
                         break;
@@ -201,7 +201,7 @@ namespace cylalia
                     continue;
                 }
 
-                if (!String.IsNullOrEmpty(macxlocale) && item.IsMatch(macxlocale))
+                if (!String.IsNullOrEmpty(localXmlLocale) && item.IsMatch(localXmlLocale))
                 {
                     comboBox1.SelectedItem = item;
                     break;
@@ -385,8 +385,8 @@ namespace cylalia
             }
             else
             {
-                mPlayButton = kButtonClicked.kPlayButton;
-                ProcessStartInfo NxInfo = new ProcessStartInfo();
+                mLastButtonClicked = kButtonClicked.kPlayButton;
+                ProcessStartInfo startInfo = new ProcessStartInfo();
                 string setupFolderName = "\\fifasetup";
                 string curDir = System.Windows.Forms.Application.StartupPath;
                 // The game runs from the folder above the setup folder. For example,
@@ -395,10 +395,10 @@ namespace cylalia
                 {
                     curDir = curDir.Remove(curDir.Length - setupFolderName.Length);
                 }
-                NxInfo.FileName = Settings.GetLaunchExeFileName();
-                NxInfo.Arguments = Settings.GetLaunchArguments();
-                NxInfo.WorkingDirectory = curDir;
-                Process.Start(NxInfo);
+                startInfo.FileName = Settings.GetLaunchExeFileName();
+                startInfo.Arguments = Settings.GetLaunchArguments();
+                startInfo.WorkingDirectory = curDir;
+                Process.Start(startInfo);
             }
         }
 
@@ -420,7 +420,7 @@ namespace cylalia
                 // Settings stay disabled, together with the language box, until
                 // SetSettingsEnabled(true) is called.
                 SetSettingsEnabled(false);
-                mPlayButton = kButtonClicked.kGameSettingsButton;
+                mLastButtonClicked = kButtonClicked.kGameSettingsButton;
                 mGameSettingsForm = new GameSettingsForm(curRTL);
                 mGameSettingsForm.Enabled = true;
                 mGameSettingsForm.Show(this);
@@ -429,7 +429,7 @@ namespace cylalia
 
         private void ExitButton_Click(object sender, EventArgs e)
         {
-            mPlayButton = kButtonClicked.kExitButton;
+            mLastButtonClicked = kButtonClicked.kExitButton;
 
             Application.Exit();
         }
