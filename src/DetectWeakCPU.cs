@@ -334,7 +334,7 @@ namespace cylalia
             // The second test prevents a division by zero.
             if (this.ProcessorMHZ != 0 && ScoreTemp_HighMHZ > ScoreTemp_LowMHZ)
             {
-                mhzInterpolator = ((float)ProcessorMHZ - ScoreTemp_LowMHZ) / (float)(ScoreTemp_HighMHZ - ScoreTemp_LowMHZ);
+                mhzInterpolator = (ProcessorMHZ - ScoreTemp_LowMHZ) / (ScoreTemp_HighMHZ - ScoreTemp_LowMHZ);
                 // For example, 1200 MHz in a 1600 to 4000 MHz range gives -0.1667, which is halved
                 // to -0.0833. 4600 MHz gives 1.25, which is reduced to 1.175.
                 if (mhzInterpolator < 0)

@@ -226,13 +226,13 @@ namespace cylalia
             /// The first code is the culture used for resources. Extra codes are aliases that only
             /// help IsMatch, for example fr-CA selects the French entry.
             /// </summary>
-            public LanguageInfo(string _name, params object[] _codes)
+            public LanguageInfo(string _name, params string[] _codes)
             {
                 name = _name;
                 codes = new List<string>();
-                foreach (object code in _codes)
+                foreach (string code in _codes)
                 {
-                    codes.Add((string)code);
+                    codes.Add(code);
                 }
             }
 
@@ -304,19 +304,15 @@ namespace cylalia
                 // used. Missing version attributes convert to 0.
                 while (reader.Read())
                 {
-                    XmlNodeType nType = reader.NodeType;
-                    if (nType == XmlNodeType.Element)
+                    if (reader.NodeType == XmlNodeType.Element)
                     {
-                        if (reader.Name.Equals("driver") && Convert.ToString(reader.GetAttribute("vendor")) == strVendor)
+                        if (reader.Name.Equals("driver") && reader.GetAttribute("vendor") == strVendor)
                         {
                             UInt32 VersionMajor = Convert.ToUInt32(reader.GetAttribute("VersionMajor"));
                             UInt32 VersionMinor = Convert.ToUInt32(reader.GetAttribute("VersionMinor"));
-                            String DownloadUrl = Convert.ToString(reader.GetAttribute("DownloadUrl"));
+                            String DownloadUrl = reader.GetAttribute("DownloadUrl");
 
-                            DriverInfo info = new DriverInfo(strVendor, VersionMajor, VersionMinor);
-                            info.DownloadUrl = DownloadUrl;
-
-                            return info;
+                            return new DriverInfo(strVendor, VersionMajor, VersionMinor, DownloadUrl);
                         }
                     }
                 }
@@ -449,10 +445,9 @@ namespace cylalia
 
             Settings.SetValue<string>("CONFIG_APP_LOCALE", lang.primarycode);
 
-            Action callback = new Action(SwitchLocale);
             // SwitchLocale is queued instead of called directly, so it runs after the selection
             // change has finished.
-            SynchronizationContext.Current.Post(delegate { callback(); }, null);
+            SynchronizationContext.Current.Post(delegate { SwitchLocale(); }, null);
         }
 
         private void StartingForm_Shutdown()

@@ -27,7 +27,7 @@ namespace cylalia
         public void SwitchLocale()
         {
             // These strings replace the designer text for the current UI culture.
-            ResourceManager res_man = new ResourceManager("cylalia.Resources.StringResource", Assembly.GetExecutingAssembly()); ;
+            ResourceManager res_man = new ResourceManager("cylalia.Resources.StringResource", Assembly.GetExecutingAssembly());
             this.Text = res_man.GetString("TormetroAppRunningTitle");
             label1.Text = res_man.GetString("TormetroAppRunningDesc");
             OkButton1.Text = res_man.GetString("OkayButton");
